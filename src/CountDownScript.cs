@@ -44,6 +44,7 @@ public class CountDownScript : MonoBehaviour
 
     public void Stop()
     {
+        CancelInvoke();
     }
 
     public void StartTimer()

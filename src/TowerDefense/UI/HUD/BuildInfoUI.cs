@@ -6,8 +6,6 @@ using TowerDefense.Towers.Data;
 using TowerDefense.UI.HUD;
 using TowerDefense.Level;
 using TowerDefense.Level.Data;
-using TowerDefense.Enemies;
-using TowerDefense.Enemies.Data;
 
 namespace TowerDefense.UI.HUD
 {

@@ -1,0 +1,11 @@
+namespace TowerDefense.Level
+{
+    public class TutorialDataSet
+    {
+        public enum TutorialEvents
+        {
+            TowerInfo,
+            StartGame
+        }
+    }
+}

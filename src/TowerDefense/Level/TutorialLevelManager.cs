@@ -1,0 +1,9 @@
+namespace TowerDefense.Level
+{
+    /// <summary>
+    /// The level manager of the tutorial
+    /// </summary>
+    public class TutorialLevelManager : LevelManager
+    {
+    }
+}
