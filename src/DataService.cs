@@ -44,7 +44,7 @@ public class DataService
         connection.CreateTable<AppSettings>();
         connection.CreateTable<PurchaseDetails>();
         connection.CreateTable<LevelData>();
-        connection.Insert(new PlayerProfile { Id = 1, Gems = 100 });
+        connection.Insert(new PlayerProfile { Id = 1, Gems = 100, TutorialCheck = 1 });
         connection.Insert(new AppSettings { Id = 1, IsMusic = true, IsSound = true });
         for (int i = 1; i <= 10; i++)
         {

@@ -40,11 +40,8 @@ public class PowerUpItem : MonoBehaviour
         if (interactable == false)
             return;
     
-        // The lock and the cooldown start before the stock check, so a tap with empty stock or no
-        // listeners still locks the button for the full cooldown.
-        interactable = false;
-        StartCoroutine(RestoreButton());
-        // Nothing is consumed unless a listener is subscribed.
+        // Nothing is consumed unless a listener is subscribed. The lock and the cooldown start
+        // only when a power-up is used.
         if (buttonTapped != null)
         {
             if(availableCount <= 0)
@@ -58,6 +55,8 @@ public class PowerUpItem : MonoBehaviour
             }
 
                 
+            interactable = false;
+            StartCoroutine(RestoreButton());
             availableCount--;
             buttonTapped(purchaseDetail);
             UpdateText();
@@ -95,6 +94,7 @@ public class PowerUpItem : MonoBehaviour
     {
         availableCount++;
         count.text = availableCount.ToString();
+        icon.color = new Color(icon.color.r, icon.color.g, icon.color.b, 1f);
 
         Vector3 actualScale = transform.localScale;                   
         Vector3 targetScale = new Vector3(1.35f, 1.35f, 1.35f);      

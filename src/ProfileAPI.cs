@@ -114,6 +114,7 @@ public class ProfileAPI : CustomAPI
         }
         else
         {
+            uI_HandlerObject.messageHandler.UpdateMessage(message, true);
         }
     }
 
@@ -138,8 +139,8 @@ public class ProfileAPI : CustomAPI
         Globals.accessToken = newAccessToken; //Setting Globals access Token
         Globals.playerID = userId;
 
-        // The profile row id is always 1. Every login resets coins to 0, gems to 100 and the
-        // tutorial flag to 1, whatever was stored before.
+        // The profile row id is always 1. Coins, gems, the tutorial flag and the device token are
+        // kept from the stored profile.
         Globals.profileDetails = new PlayerProfile()
         {
             Id = 1,
@@ -148,11 +149,12 @@ public class ProfileAPI : CustomAPI
             EmailAddress = email,
             Token = newAccessToken,
             UserId = userId,
-            Coins = 0,
-            Gems = 100,
+            DeviceToken = Globals.profileDetails.DeviceToken,
+            Coins = Globals.profileDetails.Coins,
+            Gems = Globals.profileDetails.Gems,
             UserName = "SampleUser",
             IsGuest = 0,
-            TutorialCheck = 1,
+            TutorialCheck = Globals.profileDetails.TutorialCheck,
 
         };
         Debug.Log(Globals.profileDetails.FirstName);

@@ -133,7 +133,7 @@ public class RegisterAPI : CustomAPI
         }
         else
         {
-            
+            uI_HandlerObject.messageHandler.UpdateMessage(message, true);
         }
     }
 
@@ -164,7 +164,7 @@ public class RegisterAPI : CustomAPI
         }
         else
         {
-
+            uI_HandlerObject.messageHandler.UpdateMessage(message, true);
         }
     }
 }

@@ -154,13 +154,18 @@ public class ServerTests : GameTest
     }
 
     [Fact]
-    public void GoogleLoginSavesTheNewProfile()
+    public void GoogleLoginSavesTheNewProfileAndKeepsItsProgress()
     {
+        Globals.profileDetails.Coins = 30;
+        Globals.profileDetails.Gems = 140;
+        Globals.profileDetails.TutorialCheck = 0;
+        Find<DBHandler>().UpdateTable(Globals.profileDetails);
+        Find<DBHandler>().dataServiceHandler.connection.Commit();
         Find<ProfileAPI>().LoginSucessGoogle(new GoogleSignInUser { DisplayName = "Ann", FamilyName = "Lee", Email = "ann@example.com", UserId = "g-19", IdToken = "id" });
         Frame();
         Assert.True(Find<MenuUI>().playPanel.activeSelf);
         PlayerProfile stored = StoredProfile;
-        Assert.Equal(("Ann", "Lee", "ann@example.com", 100), (stored.FirstName, stored.LastName, stored.EmailAddress, stored.Gems));
+        Assert.Equal(("Ann", "Lee", "ann@example.com", 30, 140, 0), (stored.FirstName, stored.LastName, stored.EmailAddress, stored.Coins, stored.Gems, stored.TutorialCheck));
         Assert.Equal(Globals.playerID, stored.UserId);
         Assert.Equal(Globals.accessToken, stored.Token);
     }
