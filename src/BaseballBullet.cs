@@ -41,7 +41,7 @@ public class BaseballBullet : Bullets
     void HitTarget()
     {
         // The impact effect is spawned where the bullet is and is removed after 5 seconds.
-        GameObject effectIns = (GameObject)Instantiate(impactEffect, transform.position, transform.rotation);
+        GameObject effectIns = Instantiate(impactEffect, transform.position, transform.rotation);
         Destroy(effectIns, 5f);
         Damage(target);
         Destroy(gameObject);

@@ -41,7 +41,7 @@ public class ChewingGumTowerBullet : Bullets
     {
         // Unlike the baseball bullet, the impact effect spawns at the target's position and
         // rotation. It is removed after 5 seconds.
-        GameObject effectIns = (GameObject)Instantiate(impactEffect, target.position, target.transform.rotation);
+        GameObject effectIns = Instantiate(impactEffect, target.position, target.transform.rotation);
         Destroy(effectIns, 5f);
         Debug.Log("Gum Reached");
         // The gum deals no damage. The value given to Seek is passed to StopMovemnt as the stop

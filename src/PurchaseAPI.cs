@@ -240,7 +240,7 @@ public class PurchaseAPI : CustomAPI
         {
             if (res.Status.Equals("success"))
             {
-                Globals.profileDetails.Gems = int.Parse((string)res.data["gems"]);
+                Globals.profileDetails.Gems = int.Parse(res.data["gems"]);
             }
             else
             {
@@ -314,14 +314,14 @@ public class PurchaseAPI : CustomAPI
         {
             if (res.Status.Equals("success"))
             {
-                Globals.profileDetails.Gems = int.Parse((string)res.data["gems"]);
+                Globals.profileDetails.Gems = int.Parse(res.data["gems"]);
                 Debug.Log("Vehicle List Length: " + Globals.VehicleSet.Count);
                 // The server sends purchase1 to purchase10, and i is used directly as the
                 // dictionary key. Ids 1–6 must be in PowerUpSet and 7–10 in VehicleSet, so
                 // purchase8 goes to VehicleSet[8].
                 for (int i = 1; i <= 10; i++)
                 {
-                    int quant = int.Parse((string)res.data["purchase"+i]);
+                    int quant = int.Parse(res.data["purchase"+i]);
                     Debug.Log("Quantity: " +i+" : "+ quant);
                     PurchaseDetails temp;
                     if (i > 6)
@@ -340,8 +340,8 @@ public class PurchaseAPI : CustomAPI
                     dbHandler.dataServiceHandler.connection.Commit();
                 }
 
-                int towerkills = int.Parse((string)res.data["towerKills"]);
-                int vehiclekills = int.Parse((string)res.data["vehicleKills"]);
+                int towerkills = int.Parse(res.data["towerKills"]);
+                int vehiclekills = int.Parse(res.data["vehicleKills"]);
 
                 // Kill counts only go up: the larger of the local and server values is kept. A
                 // local 12 with a server 9 stays 12.
@@ -357,9 +357,9 @@ public class PurchaseAPI : CustomAPI
                 Debug.Log("Tower Kills: " + Globals.towerKills);
                 Debug.Log("Vehicle Kills: " + Globals.vehicleKills);
 
-                Globals.profileDetails.Gems = int.Parse((string)res.data["gems"]);
+                Globals.profileDetails.Gems = int.Parse(res.data["gems"]);
                 PlayerProfile _playerProfile = Globals.profileDetails;
-                _playerProfile.Gems = int.Parse((string)res.data["gems"]);
+                _playerProfile.Gems = int.Parse(res.data["gems"]);
                 dbHandler.UpdateTable<PlayerProfile>(_playerProfile);
                 dbHandler.dataServiceHandler.connection.Commit();
                 UpdatePurchaseDB(Globals.PowerUpSet, Globals.VehicleSet);

@@ -87,8 +87,8 @@ public class RewardAPI : CustomAPI
                 Debug.Log(res.data["updatedGems"]);
                 // updatedGems replaces the local balance, and gemsRewarded is used only in the
                 // message. With "150" and "20", the balance becomes 150 and the message says 20.
-                Globals.profileDetails.Gems = int.Parse((string)res.data["updatedGems"]);
-                int goldEarned = int.Parse((string)res.data["gemsRewarded"]);
+                Globals.profileDetails.Gems = int.Parse(res.data["updatedGems"]);
+                int goldEarned = int.Parse(res.data["gemsRewarded"]);
                 // The profile is saved before any UI step, so the new balance is stored even if a
                 // handler below is missing.
                 UpdateProfileDB();
