@@ -358,9 +358,7 @@ public class PurchaseAPI : CustomAPI
                 Debug.Log("Vehicle Kills: " + Globals.vehicleKills);
 
                 Globals.profileDetails.Gems = int.Parse(res.data["gems"]);
-                PlayerProfile _playerProfile = Globals.profileDetails;
-                _playerProfile.Gems = int.Parse(res.data["gems"]);
-                dbHandler.UpdateTable<PlayerProfile>(_playerProfile);
+                dbHandler.UpdateTable<PlayerProfile>(Globals.profileDetails);
                 dbHandler.dataServiceHandler.connection.Commit();
                 UpdatePurchaseDB(Globals.PowerUpSet, Globals.VehicleSet);
 

@@ -44,7 +44,7 @@ namespace TowerDefense.UI.HUD
             }
             gameUI = Object.FindObjectOfType<GameUI>();
 
-            List<TowerSpawnInstruction> instructions = new List<TowerSpawnInstruction>();
+            List<TowerSpawnInstruction> instructions;
             if (Globals.gameType == GameType.Game) {
                 instructions = levelManager.towerLibrary.configurations;
 
@@ -90,8 +90,7 @@ namespace TowerDefense.UI.HUD
             // first through HideInfo, which also sends the TowerInfo tutorial event.
             if (!Singleton<GameUI>.instance.isBuilding)
             {
-                GameUI gameUI = Singleton<GameUI>.instance;
-                if (gameUI.isInfoDisplay)
+                if (Singleton<GameUI>.instance.isInfoDisplay)
                 {
                     Debug.Log("drag off! " + towerData);
                     buildInfoUI.HideInfo();
