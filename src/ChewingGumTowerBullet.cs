@@ -61,11 +61,11 @@ public class ChewingGumTowerBullet : Bullets
     /// <param name="stopDuration">duration the enemy stays stopped</param>
     void StopEnemy(Transform enemy, float stopDuration)
     {
-        Enemy enemyeComponent = enemy.GetComponent<Enemy>();
+        Enemy enemyComponent = enemy.GetComponent<Enemy>();
         // Targets without an Enemy component are not stopped, but the gum is still destroyed.
-        if (enemyeComponent != null)
+        if (enemyComponent != null)
         {
-            stopAlien(enemyeComponent, stopDuration);
+            stopAlien(enemyComponent, stopDuration);
         }
     }
 

@@ -7,14 +7,14 @@ public class CustomAPI : MonoBehaviour
 {
     protected APIHandler apiHandler;
     protected DBHandler dbHandler;
-    protected GameHandler uI_HandlerObject;
+    protected GameHandler uiHandlerObject;
     protected SplashHandler splashHandler;
 
     private void Awake()
     {
         apiHandler = FindObjectOfType<APIHandler>();
         dbHandler = FindObjectOfType<DBHandler>();
-        uI_HandlerObject = FindObjectOfType<GameHandler>();
+        uiHandlerObject = FindObjectOfType<GameHandler>();
         splashHandler = FindObjectOfType<SplashHandler>();
     }
 }

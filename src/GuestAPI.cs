@@ -84,7 +84,7 @@ public class GuestAPI : RegisterAPI
         if (status && res.Status.Equals("success"))
         {
             Globals.playerType = Globals.PlayerType.Guest;
-            uI_HandlerObject.GuestSuccess(res, Globals.playerType);
+            uiHandlerObject.GuestSuccess(res, Globals.playerType);
         }
     }
 

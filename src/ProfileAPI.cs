@@ -114,7 +114,7 @@ public class ProfileAPI : CustomAPI
         }
         else
         {
-            uI_HandlerObject.messageHandler.UpdateMessage(message, true);
+            uiHandlerObject.messageHandler.UpdateMessage(message, true);
         }
     }
 

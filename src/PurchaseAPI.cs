@@ -153,7 +153,7 @@ public class PurchaseAPI : CustomAPI
                 gmH.gemInfo.text = Globals.profileDetails.Gems + "";
                 string mes = "You have successfully purchased the Item. \n " +
                     "You have " + Globals.profileDetails.Gems + " Gems remaining.";
-                uI_HandlerObject.messageHandler.UpdateMessage(mes, true);
+                uiHandlerObject.messageHandler.UpdateMessage(mes, true);
 
                
             }
@@ -171,7 +171,7 @@ public class PurchaseAPI : CustomAPI
                 {
                     mes = "Something went wrong, please try again later!";
                 }
-                uI_HandlerObject.messageHandler.UpdateMessage(mes, true);
+                uiHandlerObject.messageHandler.UpdateMessage(mes, true);
             }
         }
         else
@@ -198,7 +198,7 @@ public class PurchaseAPI : CustomAPI
                 gmH.gemInfo.text = Globals.profileDetails.Gems + "";
                 string mes = "You have successfully purchased the Item. \n " +
                     "You have " + Globals.profileDetails.Gems + " Gems remaining.";
-                uI_HandlerObject.messageHandler.UpdateMessage(mes, true);
+                uiHandlerObject.messageHandler.UpdateMessage(mes, true);
                 // The local quantity goes up by the same 1 that was requested. The row is saved,
                 // then the sets are rebuilt from the table.
                 _purchaseItem.Quantity += 1;
@@ -219,7 +219,7 @@ public class PurchaseAPI : CustomAPI
                 {
                     mes = "Something went wrong, please try again later!";
                 }
-                uI_HandlerObject.messageHandler.UpdateMessage(mes, true);
+                uiHandlerObject.messageHandler.UpdateMessage(mes, true);
             }
         }
         else

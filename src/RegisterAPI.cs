@@ -64,18 +64,18 @@ public class RegisterAPI : CustomAPI
         if (status && res.Status.Equals("success"))
         {
             Debug.Log("Response is scessful");
-            // uI_HandlerObject may not be set when this callback arrives. It is then looked up
+            // uiHandlerObject may not be set when this callback arrives. It is then looked up
             // once as a GameHandler and kept. If the scene has no GameHandler, the call below
             // throws.
-            if(uI_HandlerObject == null)
+            if(uiHandlerObject == null)
             {
                 Debug.Log("Game handler is null");
-                uI_HandlerObject = FindObjectOfType<GameHandler>();
+                uiHandlerObject = FindObjectOfType<GameHandler>();
             }
             // playerType is set before the handler call, so the handler sees the new login type in
             // Globals.
             Globals.playerType = Globals.PlayerType.Google;
-            uI_HandlerObject.GoogleRegisterSuceess(res, Globals.playerType);
+            uiHandlerObject.GoogleRegisterSuceess(res, Globals.playerType);
         }
     }
 
@@ -93,13 +93,13 @@ public class RegisterAPI : CustomAPI
             Debug.Log("Response is scessful");
             // Same lazy lookup as in LoginResponse. The only difference is that PlayGames is
             // recorded.
-            if (uI_HandlerObject == null)
+            if (uiHandlerObject == null)
             {
                 Debug.Log("Game handler is null");
-                uI_HandlerObject = FindObjectOfType<GameHandler>();
+                uiHandlerObject = FindObjectOfType<GameHandler>();
             }
             Globals.playerType = Globals.PlayerType.PlayGames;
-            uI_HandlerObject.GoogleRegisterSuceess(res, Globals.playerType);
+            uiHandlerObject.GoogleRegisterSuceess(res, Globals.playerType);
         }
     }
 
@@ -118,7 +118,7 @@ public class RegisterAPI : CustomAPI
             if (res.Status.Equals("success"))
             {
                 Globals.playerType = Globals.PlayerType.Google;
-                uI_HandlerObject.ConvertResponse(res, Globals.playerType);
+                uiHandlerObject.ConvertResponse(res, Globals.playerType);
             }
             // This is a substring match on the server text, so that wording has to stay the same
             // for the message to go unlogged.
@@ -133,7 +133,7 @@ public class RegisterAPI : CustomAPI
         }
         else
         {
-            uI_HandlerObject.messageHandler.UpdateMessage(message, true);
+            uiHandlerObject.messageHandler.UpdateMessage(message, true);
         }
     }
 
@@ -151,7 +151,7 @@ public class RegisterAPI : CustomAPI
             if (res.Status.Equals("success"))
             {
                 Globals.playerType = Globals.PlayerType.PlayGames;
-                uI_HandlerObject.ConvertResponse(res, Globals.playerType);
+                uiHandlerObject.ConvertResponse(res, Globals.playerType);
             }
             if (res.Message.Contains("already logged-in in another device"))
             {
@@ -164,7 +164,7 @@ public class RegisterAPI : CustomAPI
         }
         else
         {
-            uI_HandlerObject.messageHandler.UpdateMessage(message, true);
+            uiHandlerObject.messageHandler.UpdateMessage(message, true);
         }
     }
 }

@@ -97,7 +97,7 @@ public class RewardAPI : CustomAPI
                 // message is shown and the label is left as it was.
                 if (Globals.activePanel != Globals.ActivePanel.InGame)
                 {
-                    uI_HandlerObject.messageHandler.UpdateMessage(mes, true);
+                    uiHandlerObject.messageHandler.UpdateMessage(mes, true);
                     gmH.gemInfo.text = Globals.profileDetails.Gems + "";
                 }
                 else
